@@ -62,6 +62,7 @@ public class Feiji_diren : MonoBehaviour {
 		int i = 0;
 		while(i < 2)
 		{
+			g_zhidan_diren.g_zhidanEnum = g_zhidanEnum;
 			g_zhidan_diren.CreateZhidan(this.gameObject);
 			g_audio_fire.Play();
 			yield return new WaitForSeconds(0.2f);
