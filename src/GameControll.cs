@@ -249,7 +249,7 @@ public class GameControll : MonoBehaviour {
 	//按两次Esc退出游戏
 	IEnumerator IEnumeratorExit()
 	{
-		yield return new WaitForSeconds(1.5f);
+		yield return new WaitForSecondsRealtime(1.5f);
 		isExit = false;
 		exitOverGameObject.SetActive(false);
 	}

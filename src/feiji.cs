@@ -12,6 +12,7 @@ public class Feiji : MonoBehaviour {
 	public SimpleTouchController g_simpleTouchController;
 	float currFireTime;
 	bool isMove = true;
+	bool isDie = false;
 	private AudioSource g_audio_fire;
 	private AudioSource g_audio_die;
 	private AudioSource g_audio_level;
@@ -54,8 +55,9 @@ public class Feiji : MonoBehaviour {
 	void OnTriggerEnter(Collider collider){
 		string tag = collider.gameObject.tag;
 		//飞机Trigger碰撞角色
-		if(tag.Equals("diren") || tag.Equals("zhidan_diren"))
+		if((tag.Equals("diren") || tag.Equals("zhidan_diren")) && !isDie)
 		{
+			isDie = true;
 			g_audio_die.Play();
 			Destroy(this.gameObject);
 			Vector3 v3 = transform.position;

@@ -73,7 +73,7 @@ public class Feiji_diren : MonoBehaviour {
 
 	void OnTriggerEnter(Collider collider){
 		string tag = collider.gameObject.tag;
-		if(tag.Equals("zhidan") || tag.Equals("dajineng"))
+		if((tag.Equals("zhidan") || tag.Equals("dajineng")) && hp > 0)
 		{
 			hp--;
 

@@ -52,6 +52,7 @@ namespace UnityEngine {
 		public static void Frame(float seconds) {
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
+			Time.realtimeSinceStartup += seconds;
 			Input.down = pressed;
 			pressed = new HashSet<KeyCode>();
 			var live = Objects.ToArray();
@@ -64,7 +65,7 @@ namespace UnityEngine {
 			foreach (var c in Behaviours(live)) Send(c, "Update");
 			foreach (var r in routines.ToArray()) {
 				if (!Objects.Contains(r.owner.gameObject)) routines.Remove(r);
-				else if (time >= r.at) {
+				else if (time >= r.at && !(r.body.Current is WaitForSecondsRealtime w && Time.realtimeSinceStartup < w.until)) {
 					if (r.body.MoveNext()) r.at = Until(r.body);
 					else routines.Remove(r);
 				}

@@ -29,6 +29,11 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	public class WaitForSecondsRealtime {
+		internal readonly float until;
+		public WaitForSecondsRealtime(float seconds) { until = Time.realtimeSinceStartup + seconds; }
+	}
+
 	public class Object {
 		public string name;
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
@@ -88,6 +93,7 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeScale = 1;
 	}
 	public static class Input {
