@@ -111,7 +111,7 @@ public class Boss1 : MonoBehaviour {
 
 			g_audio_jizhong.Play();
 
-			StartCoroutine(KillBoss());
+			StartCoroutine(HitBoss());
 
 			if(hp == 0)
 			{
@@ -131,7 +131,7 @@ public class Boss1 : MonoBehaviour {
 			
 		}
 	}
-	IEnumerator KillBoss()
+	IEnumerator HitBoss()
 	{
 		gameObject.GetComponent<SpriteRenderer>().color = new Color(1,0.5f,0.5f);
 		yield return new WaitForSeconds(0.1f);

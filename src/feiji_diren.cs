@@ -96,7 +96,7 @@ public class Feiji_diren : MonoBehaviour {
 				gc.RandomDaoju(v3);
 
 			}else{				
-				StartCoroutine(IenumeratorKill());
+				StartCoroutine(IEnumeratorHit());
 				g_audio_jizhong.Play();
 			}
 			 
@@ -105,7 +105,7 @@ public class Feiji_diren : MonoBehaviour {
 	}
 
 
-	IEnumerator IenumeratorKill()
+	IEnumerator IEnumeratorHit()
 	{
 		gameObject.GetComponent<SpriteRenderer>().color = new Color(1,0.5f,0.5f);
 		yield return new WaitForSeconds(0.1f);
