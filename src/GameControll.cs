@@ -148,12 +148,12 @@ public class GameControll : MonoBehaviour {
 			StartCoroutine(BGColorChange(6));
 
 			//闪烁一下底部提醒
-			StartCoroutine(TipSh());
+			StartCoroutine(ShowTip());
 		}
 	}
-	IEnumerator BGColorChange(int index)
+	IEnumerator BGColorChange(int times)
 	{
-		for(int i=0;i<index;i++)
+		for(int i=0;i<times;i++)
 		{
 			g_bg.GetComponent<SpriteRenderer>().color = new Color(1,0.4f,0.4f);
 			yield return new WaitForSeconds(0.2f);
@@ -161,7 +161,7 @@ public class GameControll : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 		}
 	}
-	IEnumerator TipSh()
+	IEnumerator ShowTip()
 	{
 		StaticUtil.setState(stateEnum.loding);
 		g_tip.SetActive(true);
